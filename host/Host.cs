@@ -36,7 +36,7 @@ public static class Host {
         var target = GameObject.Find(w.FirstOrDefault() == "click" && w.Length == 2 ? w[1] : "Player");
         var at = target?.transform.position ?? default;
         switch (w.FirstOrDefault()) {
-        case "click" when target != null:
+        case "click" when w.Length == 2 && target != null:
             Press(target);
             target.Send("OnMouseUp");
             Application.Frame();
