@@ -43,10 +43,10 @@ public static class Host {
             break;
         case "flick" when target != null && w.Length == 3 && !float.IsNaN(Number(1) + Number(2)):
             // The pointer reaches the player a frame before it presses.
-            Input.mousePosition = at * 100;
+            Input.mousePosition = at * Camera.pixelsPerUnit;
             Application.Frame();
             Press(target);
-            Input.mousePosition = (at + new Vector3(Number(1), Number(2), 0)) * 100;
+            Input.mousePosition = (at + new Vector3(Number(1), Number(2), 0)) * Camera.pixelsPerUnit;
             Wait(0.3f);
             break;
         case "wait" when w.Length == 2 && Number(1) >= 0:
@@ -62,7 +62,7 @@ public static class Host {
     }
 
     static void Press(GameObject target) {
-        Input.mousePosition = target.transform.position * 100;
+        Input.mousePosition = target.transform.position * Camera.pixelsPerUnit;
         Input.buttonDown = true;
         target.Send("OnMouseDown");
         Application.Frame();

@@ -209,11 +209,12 @@ public class AudioSource : Component {
 }
 
 /// <summary>
-/// A fixed orthographic mapping: 100 screen pixels to a world unit.
+/// A fixed orthographic mapping: pixelsPerUnit screen pixels to a world unit.
 /// </summary>
 public class Camera : Component {
+    public const float pixelsPerUnit = 100;
     public static Camera main => GameObject.Find("Main Camera")?.GetComponent<Camera>();
-    public Vector3 ScreenToWorldPoint(Vector3 position) => position * 0.01f;
+    public Vector3 ScreenToWorldPoint(Vector3 position) => position * (1 / pixelsPerUnit);
 }
 
 public class Collision2D {
