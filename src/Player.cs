@@ -121,10 +121,11 @@ public class Player : MonoBehaviour {
 
             int i;
             for(i=0;i<scores.Length;i++){
-                // Bonuses within 0.5 units are collected; destroyed entries test as null
-                // afterwards and are skipped.
+                // Bonuses within 0.5 units are collected; a collected entry is cleared at once, as
+                // Destroy only takes effect at the end of the frame, after any further physics steps.
                 if(scores[i]!=null && Vector3.Distance(transform.position, scores[i].transform.position)<0.5){
                     Destroy(scores[i]);
+                    scores[i]=null;
                     if(JALSANIX.Instance.sounds&&!GameObject.Find("SoundBonus").GetComponent<AudioSource>().isPlaying) {
                         GameObject.Find("SoundBonus").GetComponent<AudioSource>().Play();
                     }
