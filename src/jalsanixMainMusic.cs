@@ -3,11 +3,16 @@ using UnityEngine;
 public class jalsanixMainMusic : MonoBehaviour {
 
     /// <summary>
-    /// Instance always points at the most recently woken music object.
+    /// Instance points at the first music object woken; one woken after it, when its scene loads
+    /// again, removes itself so a single copy plays.
     /// </summary>
     public static jalsanixMainMusic Instance { get; private set; }
 
     public void Awake () {
+        if(Instance!=null){
+            Destroy(this.gameObject);
+            return;
+        }
         Instance = this;
         // The music object outlives scene loads, so music plays on across scenes.
         DontDestroyOnLoad(this.gameObject);

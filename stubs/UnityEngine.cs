@@ -76,10 +76,10 @@ public class Object {
     public string name;
     internal bool destroyed;
 
-    static bool Dead(Object o) => o is null || o.destroyed;
+    static bool Dead(Object o) => o is null || o.destroyed || o is Component c && c.gameObject.destroyed;
     public static bool operator ==(Object a, Object b) => Dead(a) && Dead(b) || ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public override bool Equals(object o) => o is Object b ? this == b : o is null && destroyed;
+    public override bool Equals(object o) => o is Object b ? this == b : o is null && Dead(this);
     public override int GetHashCode() => base.GetHashCode();
 
     public static void Destroy(Object obj) {

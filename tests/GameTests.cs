@@ -85,6 +85,9 @@ public class GameTests {
         Play("click bSounds");
         Assert.Equal("son", Find("bSounds").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(1, Find("Music").GetComponent<AudioSource>().volume);
+        Application.LoadLevel("Loading");
+        Play("wait 3", "click bSounds");
+        Assert.Equal(new[] { 0f }, GameObject.all.Where(go => go.name == "Music").Select(go => go.GetComponent<AudioSource>().volume));
     }
 
     [Fact]
