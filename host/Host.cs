@@ -42,10 +42,12 @@ public static class Host {
             Application.Frame();
             break;
         case "flick" when target != null && w.Length == 3 && !float.IsNaN(Number(1) + Number(2)):
-            // The pointer reaches the player a frame before it presses.
+            // The pointer reaches the player a frame before it presses, and stays a frame after, for
+            // the physics step that takes the press.
             Input.mousePosition = at * Camera.pixelsPerUnit;
             Application.Frame();
             Press(target);
+            Application.Frame();
             Input.mousePosition = (at + new Vector3(Number(1), Number(2), 0)) * Camera.pixelsPerUnit;
             Wait(0.3f);
             break;

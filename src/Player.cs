@@ -22,6 +22,11 @@ public class Player : MonoBehaviour {
     public bool t;
     private Vector3 v0,v1,vm;
     public float ft;
+    /// <summary>
+    /// Set by a press in Update, which runs every frame, and cleared by the next physics step, as a
+    /// frame may run none.
+    /// </summary>
+    private bool pressed;
 
     void Awake () {
         dt=0.18f;
@@ -57,6 +62,10 @@ public class Player : MonoBehaviour {
     }
 
 
+    void Update () {
+        if(Input.GetMouseButtonDown(0)) pressed=true;
+    }
+
 	void FixedUpdate () {
 
         if(firstUpdateFrame>0){
@@ -82,7 +91,7 @@ public class Player : MonoBehaviour {
 
             // Requiring dt to still equal 0.18 allows one flick per level, because dt is never
             // reset.
-            if(!JALSANIX.Instance.pause&&Input.GetMouseButtonDown(0) && Vector3.Distance(transform.position,m)<r && dt==0.18f){
+            if(!JALSANIX.Instance.pause&&pressed && Vector3.Distance(transform.position,m)<r && dt==0.18f){
                 GetComponent<Rigidbody2D>().gravityScale=gr;
 
                 vm=m;
@@ -133,5 +142,6 @@ public class Player : MonoBehaviour {
                 }
             }
         }
+        pressed=false;
 	}
 }
