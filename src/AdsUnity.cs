@@ -33,12 +33,12 @@ public class AdsUnity : MonoBehaviour {
             showAds=false;
 
             Debug.Log("Showing ADS!!!");
-            ShowOptions oo = new ShowOptions();
-            oo.pause = true;
-            oo.resultCallback = (result) => { 
+            ShowOptions options = new ShowOptions();
+            options.pause = true;
+            options.resultCallback = (result) => { 
                 Debug.Log(result.ToString());
             };
-            Advertisement.Show(null, oo);
+            Advertisement.Show(null, options);
         }
     }
 }

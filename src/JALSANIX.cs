@@ -84,10 +84,10 @@ public class JALSANIX : MonoBehaviour {
         Instantiate(goComplete);
 
         // Integer percentage that rounds down: 9 of 10 gives 90, which earns three stars.
-        int px=100*this.scores/this.maxscores;
+        int percent=100*this.scores/this.maxscores;
         int stars;
 
-        if(px>=90) {
+        if(percent>=90) {
             stars=3;
             // Only finishing the newest unlocked level raises openedlevels; replaying an older
             // level leaves it as it is.
@@ -102,7 +102,7 @@ public class JALSANIX : MonoBehaviour {
                 PlayerPrefs.SetInt("level"+this.currentlevel,this.starslevels[this.currentlevel]);
             }
             
-        }else if(px>=70) {
+        }else if(percent>=70) {
             Destroy(GameObject.Find("star3"));
             stars=2;
             if(this.currentlevel==this.openedlevels){
@@ -114,7 +114,7 @@ public class JALSANIX : MonoBehaviour {
                 this.starslevels[this.currentlevel]=stars;
                 PlayerPrefs.SetInt("level"+this.currentlevel,this.starslevels[this.currentlevel]);
             }
-        }else if(px>=50) {
+        }else if(percent>=50) {
             Destroy(GameObject.Find("star3"));
             Destroy(GameObject.Find("star2"));
             stars=1;
@@ -134,7 +134,7 @@ public class JALSANIX : MonoBehaviour {
             stars=0;
         }
 
-        GameObject.Find("ProgressText").GetComponent<UnityEngine.UI.Text>().text="  "+px+"%";
+        GameObject.Find("ProgressText").GetComponent<UnityEngine.UI.Text>().text="  "+percent+"%";
 
         // Pausing freezes the timer and flick input, and stops ShowComplete from running again.
         this.pause=true;

@@ -10,7 +10,7 @@ public class jalsanixButton : MonoBehaviour {
     public bool isHit;
     public bool isLock;
     private bool prev;
-    Vector3 v3=new Vector3(1,1,1);
+    Vector3 normalScale=new Vector3(1,1,1);
     public float fResize=0.8f;
 
     void OnMouseDown() {
@@ -33,7 +33,7 @@ public class jalsanixButton : MonoBehaviour {
         if(!isLock){
             gameObject.GetComponent<Renderer>().material.color=new Color(1f,1f,1f, 1f);            
             if(isDown){
-                this.transform.localScale=(v3*fResize);
+                this.transform.localScale=normalScale*fResize;
 
                 // prev marks the press frame; on the next frame isHit is cleared while the button
                 // stays down.
@@ -42,12 +42,12 @@ public class jalsanixButton : MonoBehaviour {
                 prev=false;
             }
             else{
-                this.transform.localScale=v3;
+                this.transform.localScale=normalScale;
             }
         }else{
             isDown=false;
             isHit=false;
-            this.transform.localScale=v3;
+            this.transform.localScale=normalScale;
             gameObject.GetComponent<Renderer>().material.color=new Color(1f,1f,1f, 0.5f);    
         }
     }

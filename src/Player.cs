@@ -71,15 +71,15 @@ public class Player : MonoBehaviour {
         if(firstUpdateFrame>0){
 
             scores = GameObject.FindGameObjectsWithTag("TagScore");
-            int kk=0;
+            int count=0;
             for(int q=0;q<scores.Length;q++){
                 if(scores[q]!=null){
-                    kk++;
+                    count++;
                 }
             }
             // maxscores is the divisor of the completion percentage, so a level with no TagScore
             // bonuses ends with a division by zero.
-            JALSANIX.Instance.maxscores=kk;
+            JALSANIX.Instance.maxscores=count;
             firstUpdateFrame--;
 
         }else{
