@@ -101,13 +101,12 @@ public class Player : MonoBehaviour {
             if(t==true){
                 dt-=Time.deltaTime;
                 if(dt<0){
-                    v1=m;
                     // v1 becomes the drag vector from press point to current pointer; a 1 unit
                     // drag gives a force of 200.
-                    v1 = new Vector3(v1.x-vm.x, v1.y-vm.y, 0);
+                    v1 = new Vector3(m.x-vm.x, m.y-vm.y, 0);
                     t=false;
                     GetComponent<Rigidbody2D>().AddForce(new Vector2(v1.x,v1.y)*200f);
-                    GetComponent<Rigidbody2D>().AddTorque((vm.x-v1.x));
+                    GetComponent<Rigidbody2D>().AddTorque(vm.x-v1.x);
                 }
             }
 
@@ -128,8 +127,7 @@ public class Player : MonoBehaviour {
 
 
 
-            int i;
-            for(i=0;i<scores.Length;i++){
+            for(int i=0;i<scores.Length;i++){
                 // Bonuses within 0.5 units are collected; a collected entry is cleared at once, as
                 // Destroy only takes effect at the end of the frame, after any further physics steps.
                 if(scores[i]!=null && Vector3.Distance(transform.position, scores[i].transform.position)<0.5){
